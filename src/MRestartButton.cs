@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MRestartButton : MonoBehaviour 
+{
+    void Start()
+    {
+        // Needs an object tagged Level with UpUI when this starts.
+        GetComponent<Button>().onClick.AddListener(GameObject.FindGameObjectWithTag("Level").GetComponent<UpUI>().RestartLvl);
+    }
+}
