@@ -157,7 +157,7 @@ public class Polaroid : MonoBehaviour, IPointerClickHandler
         // Returning is only allowed once a zoom-in has finished.
         if (zoomFin == true)
         {
-            Vector2 endPositionScreen = new Vector2(scrollRect.content.anchoredPosition.x, (scrollRect.content.anchoredPosition.y * -1) - GetComponent<RectTransform>().rect.height / 2);
+            Vector2 endPositionScreen = new Vector2(scrollRect.content.anchoredPosition.x, (scrollRect.content.anchoredPosition.y * -1) - scrollRect.GetComponent<RectTransform>().rect.height / 2);
             Vector2 endPositionImage = thumb.anchoredPosition - this.PositionAsCentered(endPositionScreen) + thumb.anchoredPosition - Vector2.zero;
 
             // The parent jumps to the zoomed offset first, so UnZoom shrinks from the zoomed
