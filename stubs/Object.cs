@@ -300,7 +300,7 @@ namespace UnityEngine
 		public void SetSiblingIndex (int index)
 		{
 			parent.children.Remove (this);
-			parent.children.Insert (index, this);
+			parent.children.Insert (Math.Min (index, parent.children.Count), this);
 		}
 
 		public void Translate (float x, float y, float z)
