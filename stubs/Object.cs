@@ -30,11 +30,6 @@ namespace UnityEngine
 			return !(a == b);
 		}
 
-		public static implicit operator bool (Object o)
-		{
-			return !Dead (o);
-		}
-
 		public override bool Equals (object o)
 		{
 			return o is Object other && this == other;
