@@ -17,7 +17,7 @@ public class GameController : MonoBehaviour
 			DontDestroyOnLoad (gameObject);
 			dataManager = GetComponent<DataManager> ();
 			musicManager = GetComponent<MusicManager> ();
-		} else if (gameController != this) {
+		} else {
 			Destroy (gameObject);
 		}
 	}

@@ -12,8 +12,9 @@ public class Splash : MonoBehaviour
 	void Start ()
 	{
 		// Only a player who has not seen the tutorial gets the first-time path of the animation.
-		if (!GameController.gameController.dataManager.HasSeenTutorial1 ())
+		if (!GameController.gameController.dataManager.HasSeenTutorial1 ()) {
 			anim.SetTrigger ("notSeenTutorial");
+		}
 		// Applies the stored effects volume to the mixer before any splash sound plays.
 		GameController.gameController.dataManager.sfx.SetFloat ("sfxVol", GameController.gameController.dataManager.GetSFXVolume ());
 

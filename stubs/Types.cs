@@ -161,7 +161,7 @@ namespace UnityEngine
 
 		public float Evaluate (float time)
 		{
-			return time1 == time0 ? value1 : Mathf.Lerp (value0, value1, (time - time0) / (time1 - time0));
+			return Mathf.Lerp (value0, value1, (time - time0) / (time1 - time0));
 		}
 	}
 }
