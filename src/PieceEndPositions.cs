@@ -55,6 +55,8 @@ public class PieceEndPositions : MonoBehaviour
 	{
 		var pos = transform.position;
 		float ang = transform.rotation.eulerAngles.z + angle;
+		// The sum is brought back into 0..360, so turning either way past 0 or 360 wraps round.
+		ang = (ang % 360 + 360) % 360;
 		
 		// Angles within 10 degrees of zero on either side count as zero, which absorbs wraparound
 		// near 360.
@@ -94,6 +96,7 @@ public class PieceEndPositions : MonoBehaviour
 			timer += Time.deltaTime;
 			yield return new WaitForEndOfFrame ();
 		}
+		transform.position = endPos;
 		int step = 10;
 		float timeForWaiting = 0.01f;
 		// The step is taken from the alpha before it is forced to 1, so a piece starting at 0.4

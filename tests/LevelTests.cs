@@ -41,12 +41,14 @@ public class LevelTests : GameTest
 	public void RotationNearZeroCountsAsZeroAndTheMenuSnapsFromTenTimesFarther ()
 	{
 		SceneManager.LoadScene ("NewMainMenu");
-		PieceEndPositions wrapped = Piece (5, 1, 340, 0), turned = Piece (2, 1, 300, 0);
+		PieceEndPositions wrapped = Piece (5, 1, 340, 0), turned = Piece (2, 1, 300, 0), back = Piece (2, 1, 0, 0);
 		Host.Frame (0.1f);
 		wrapped.InEndPositionWithRotation (15);
 		turned.InEndPositionWithRotation (15);
+		back.InEndPositionWithRotation (-90);
 		Assert.True (wrapped.EndPosition);
 		Assert.False (turned.EndPosition);
+		Assert.False (back.EndPosition);
 	}
 
 	[Fact]
