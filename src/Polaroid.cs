@@ -236,6 +236,11 @@ public class Polaroid : MonoBehaviour, IPointerClickHandler
             yield return new WaitForEndOfFrame();
         }
 
+        // The loop stops short of the end, so the grid is set to its final scale and place.
+        parentRect.localScale = new Vector3(1f, 1f, parentRect.localScale.z);
+        parentRect.anchoredPosition = startPos;
+        scrollRect.content.anchoredPosition = new Vector2(0, end);
+
         unzoomFin = true;
    }
 
