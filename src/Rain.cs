@@ -61,13 +61,14 @@ public class Rain : MonoBehaviour
 	{
 		AudioSource audio = GetComponent<AudioSource> ();
 		VolumeUpRunning = true;
-		// Steps by speed until the volume is approximately equal to the target, so speed must
-		// divide the gap evenly.
+		// Steps by speed until the volume reaches the target, kept within the volume's 0..1 range;
+		// the last step stops at the target.
+		volume = Mathf.Clamp (volume, 0f, 1f);
 		while (!Mathf.Approximately (audio.volume, volume)) {
 			if (audio.volume < volume) {
-				audio.volume += speed;
+				audio.volume = Mathf.Clamp (audio.volume + speed, 0f, volume);
 			} else if (audio.volume > volume) {
-				audio.volume -= speed;
+				audio.volume = Mathf.Clamp (audio.volume - speed, volume, 1f);
 			}
 			yield return new WaitForSeconds (time);
 		}
