@@ -277,8 +277,8 @@ public class ScrollRectSnap : MonoBehaviour, IDragHandler,IEndDragHandler
 	}
 		
 		if(scroll.vertical && snapInV && scroll.verticalNormalizedPosition>0 && scroll.verticalNormalizedPosition<1){
-			targetH=points[nearestPoint];
-			LerpH=true;
+			targetV=points[nearestPoint];
+			LerpV=true;
 		}
 		dragInit = true;
 
