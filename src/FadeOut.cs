@@ -30,7 +30,7 @@ public class FadeOut : MonoBehaviour {
         timer += Time.deltaTime;
         while (timer < time)
         {
-            Color tmp = over.color; ;
+            Color tmp = over.color;
             tmp.a = Mathf.Lerp(0f, 1f, curve.Evaluate(timer / time));
             over.color = tmp;
             timer += Time.deltaTime;

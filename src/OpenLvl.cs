@@ -51,7 +51,7 @@ public class OpenLvl : MonoBehaviour {
         // The duration comes from the time field, not the sec argument.
         while (timer < time)
         {
-            Color tmp = ov.color; ;
+            Color tmp = ov.color;
             tmp.a = Mathf.Lerp(0f, 1f, cur.Evaluate(timer / time));
             ov.color = tmp;
             timer += Time.deltaTime;

@@ -106,7 +106,6 @@ public class PieceEndPositions : MonoBehaviour
 		GetComponent<SpriteRenderer> ().color = pomColor;
 		yield return new WaitForSeconds (timeForWaiting * 50);
 		for (int i = 0; i < step; i++) {
-			float currAlpha = GetComponent<SpriteRenderer> ().color.a;
 			Color alpha = new Color (GetComponent<SpriteRenderer> ().color.r, GetComponent<SpriteRenderer> ().color.g, GetComponent<SpriteRenderer> ().color.b, GetComponent<SpriteRenderer> ().color.a - alphaStep);
 			GetComponent<SpriteRenderer> ().color = alpha;
 			yield return new WaitForSeconds (timeForWaiting * 5);
@@ -127,8 +126,6 @@ public class PieceEndPositions : MonoBehaviour
 				if (EndPosition) {
 					yield break;
 				}
-				float currAlpha = GetComponent<SpriteRenderer> ().color.a;
-				Color alpha = GetComponent<SpriteRenderer> ().color;
 				Color pomColor = new Color (GetComponent<SpriteRenderer> ().color.r, GetComponent<SpriteRenderer> ().color.g, GetComponent<SpriteRenderer> ().color.b, GetComponent<SpriteRenderer> ().color.a + alphaStep);
               
 				GetComponent<SpriteRenderer> ().color = pomColor;
@@ -138,7 +135,6 @@ public class PieceEndPositions : MonoBehaviour
 				if (EndPosition) {
 					yield break;
 				}
-				float currAlpha = GetComponent<SpriteRenderer> ().color.a;
 				
 				Color pomColor = new Color (GetComponent<SpriteRenderer> ().color.r, GetComponent<SpriteRenderer> ().color.g, GetComponent<SpriteRenderer> ().color.b, GetComponent<SpriteRenderer> ().color.a - alphaStep);
 
