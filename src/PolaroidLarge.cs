@@ -12,20 +12,20 @@ public class PolaroidLarge : MonoBehaviour
         scroll = GetComponentInParent<ScrollRectSnap>();
         over = GameObject.FindGameObjectWithTag("Fade").GetComponent<FadeOut>();
 
-        // The name must be a number. If parsing fails, tm is 0.
-        int.TryParse(gameObject.name, out tm);
+        // The name must be a number. If parsing fails, level is 0.
+        int.TryParse(gameObject.name, out level);
 
-        text = tm;
+        page = level;
 
         // The stage index is one below the name, e.g. name 12 checks stage 11.
-        if (!GameController.gameController.dataManager.IsStageUnlocked(text-1))
+        if (!GameController.gameController.dataManager.IsStageUnlocked(page-1))
         {
             // Copies an object already tagged Locked and places it at sibling index 1 of the
             // parent.
-            GameObject myPrefab = GameObject.FindGameObjectWithTag("Locked");
-            GameObject myPrefab2 = (GameObject)Instantiate(myPrefab);
-            myPrefab2.transform.SetParent(this.transform.parent, false);
-            myPrefab2.transform.SetSiblingIndex(1);
+            GameObject lockOriginal = GameObject.FindGameObjectWithTag("Locked");
+            GameObject lockCopy = (GameObject)Instantiate(lockOriginal);
+            lockCopy.transform.SetParent(this.transform.parent, false);
+            lockCopy.transform.SetSiblingIndex(1);
         }
         else
         {
@@ -38,38 +38,38 @@ public class PolaroidLarge : MonoBehaviour
     {
 
         // Without the ending flag, names 85 and up map 5 lower, e.g. 87 becomes 82.
-        if ((GameController.gameController.dataManager.GetEnding() == false) && (tm >= 85))
+        if ((GameController.gameController.dataManager.GetEnding() == false) && (level >= 85))
         {
-            text = tm - 5;
+            page = level - 5;
             Debug.Log("e2");
         }
-        StartCoroutine(over.Fade(tm));
+        StartCoroutine(over.Fade(level));
     }
 
     public void OnLockedPolaroidClick()
     {
 
-        int tm2;
-        int.TryParse(gameObject.name, out tm2);
-        int text = tm2;
+        int level;
+        int.TryParse(gameObject.name, out level);
+        int page = level;
 
-        if ((GameController.gameController.dataManager.GetEnding() == false) && (tm2 >= 85))
+        if ((GameController.gameController.dataManager.GetEnding() == false) && (level >= 85))
         {
-            text = tm2 - 5;
+            page = level - 5;
             Debug.Log("e2");
         }
-        // points is indexed with text-1, so 87 mapped to 82 reads points[81]. SetText gets the
+        // points is indexed with page-1, so 87 mapped to 82 reads points[81]. SetText gets the
         // unmapped name minus one.
-        scroll.currentPage = text;
+        scroll.currentPage = page;
         scroll.LerpH = false;
-        scroll.SetText(tm2-1);
-        scroll.pagination.SetPage(text);
-        scroll.targetH = scroll.points[text-1];
+        scroll.SetText(level-1);
+        scroll.pagination.SetPage(page);
+        scroll.targetH = scroll.points[page-1];
         scroll.LerpH = true;
         
     }
 
-    private int tm;
+    private int level;
     
-    private int text;
+    private int page;
 }
