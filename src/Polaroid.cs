@@ -39,12 +39,12 @@ public class Polaroid : MonoBehaviour, IPointerClickHandler
         // A lock overlay goes in at sibling index 1 of both views, drawn after the first child.
         if (!GameController.gameController.dataManager.IsStageUnlocked(pic))
         {
-            GameObject myPrefab = (GameObject)Instantiate(locked);
-            myPrefab.transform.SetParent(thumbForSwing, false);
-            myPrefab.transform.SetSiblingIndex(1);
-            GameObject LargerPic = (GameObject)Instantiate(locked);
-            LargerPic.transform.SetParent(larger, false);
-            LargerPic.transform.SetSiblingIndex(1);
+            GameObject thumbLock = (GameObject)Instantiate(locked);
+            thumbLock.transform.SetParent(thumbForSwing, false);
+            thumbLock.transform.SetSiblingIndex(1);
+            GameObject largerLock = (GameObject)Instantiate(locked);
+            largerLock.transform.SetParent(larger, false);
+            largerLock.transform.SetSiblingIndex(1);
             // Only the locked stage right after an unlocked one gets a click handler. pic 0 has no
             // previous stage.
             if ((pic > 0) && (GameController.gameController.dataManager.IsStageUnlocked(pic - 1)))
