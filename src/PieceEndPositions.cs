@@ -34,13 +34,13 @@ public class PieceEndPositions : MonoBehaviour
 		Debug.Log (pos);
 		// Compares squared distances in x and y only, so no square root is needed and z is
 		// ignored.
-		var x = (pos.x - endPosition.x) * (pos.x - endPosition.x) + (pos.y - endPosition.y) * (pos.y - endPosition.y) <= positionError * positionError;
-		Debug.Log (x);
+		var near = (pos.x - endPosition.x) * (pos.x - endPosition.x) + (pos.y - endPosition.y) * (pos.y - endPosition.y) <= positionError * positionError;
+		Debug.Log (near);
 		
 
 		// Mathf.Approximately needs an almost exact match, so the angle must land on endAngle
 		// itself.
-		if (x && Mathf.Approximately (angle, endAngle)) {
+		if (near && Mathf.Approximately (angle, endAngle)) {
 			EndPosition = true;
 			MoveToEndPosition ();
 
@@ -64,10 +64,10 @@ public class PieceEndPositions : MonoBehaviour
 			ang = 0f;
 			
 		}
-		var x = (pos.x - endPosition.x) * (pos.x - endPosition.x) + (pos.y - endPosition.y) * (pos.y - endPosition.y) <= positionError * positionError;
+		var near = (pos.x - endPosition.x) * (pos.x - endPosition.x) + (pos.y - endPosition.y) * (pos.y - endPosition.y) <= positionError * positionError;
 		Debug.Log (ang + ":" + endAngle);
 
-		if (x && Mathf.Approximately (ang, endAngle)) {
+		if (near && Mathf.Approximately (ang, endAngle)) {
 			EndPosition = true;
 			MoveToEndPosition ();
 		} else {
